@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RotateAnimationLottery : MonoBehaviour {
+
+    private void Update()
+    {
+        this.transform.Rotate(0,1,0);
+    }
+}
