@@ -1032,7 +1032,6 @@ public void PlayClicked() {
 
             case SCREEN_STATE.RATE_MY_APP:
                 ShowRateMyApp(false);
-                currentScreenState = lastScreenState;
                 break;
 
             case SCREEN_STATE.SHOP_CONFIRMATION:
