@@ -49,13 +49,22 @@ public abstract class GameTest : IDisposable {
         return output.ToString().Substring(start);
     }
 
-    protected void Restart() {
+    /// <summary>
+    /// Starts the game again, with what it saved; returns what the start printed.
+    /// </summary>
+    protected string Restart() {
         game.Close();
+        int start = output.ToString().Length;
         game = new Game();
+        return output.ToString().Substring(start);
     }
 
     protected static GameObject Find(string name) {
         return Object.FindObjectsOfType<GameObject>(true).First(go => go.name == name);
+    }
+
+    protected static GameObject Find(string parent, string name) {
+        return Find(parent).GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
     }
 
     protected static bool Shown(string name) {
