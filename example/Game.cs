@@ -89,7 +89,7 @@ public class Game {
         UIManager ui = Add<UIManager>("UIManager", root);
         ui.recorderController = controllers.recorderController;
         FillSlots();
-        Add(typeof(RateMyAppManager), ((GameObject)Get(ui, "RateMyAppPanel")));
+        Add(typeof(RateMyAppManager), (GameObject)Get(ui, "RateMyAppPanel"));
 
         Add<EntryLottery>("EntryLottery", root);
         Add<RotateAnimationLottery>("lotteryWheel", root);

@@ -13,7 +13,7 @@ public class GameManager : Singleton<GameManager> {
     private TerrainController terrainController;
 
     public int coinsToLottery;
-    public bool hasAds = true;
+    public bool hasAds;
     public string URL_TO_SHARE;
     public SocialShareManager socialShareManager;
 
