@@ -234,11 +234,6 @@ namespace UnityEngine {
         public Vector3 position;
         public Vector3 eulerAngles;
         public Transform parent { get; private set; }
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) {
-            return children[index];
-        }
 
         public void SetParent(Transform newParent) {
             if (parent != null) {
@@ -285,10 +280,7 @@ namespace UnityEngine {
         }
 
         public static Color white { get { return new Color(1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f); } }
         public static Color red { get { return new Color(1f, 0f, 0f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f); } }
-        public static Color yellow { get { return new Color(1f, 0.92f, 0.016f); } }
 
         public override string ToString() {
             return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
