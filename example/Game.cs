@@ -94,9 +94,8 @@ public class Game {
         Add<EntryLottery>("EntryLottery", root);
         Add<RotateAnimationLottery>("lotteryWheel", root);
         Animator doors = Add<Animator>("lotteryDoors", root);
-        DisableChildAnimation closing = new DisableChildAnimation();
-        Fill(closing, doors.gameObject);
-        doors.AddBehaviour("Closed", closing);
+        Add<Animator>("lotteryBox", doors.gameObject);
+        doors.AddBehaviour("Closed", new DisableChildAnimation());
         FillSlots();
         ((GameObject)Get(gameManager, "jumper")).SetActive(false);
 
@@ -267,7 +266,7 @@ public class Game {
 
     int Fill(object owner, GameObject parent) {
         int filled = 0;
-        for (Type type = owner.GetType(); type != typeof(MonoBehaviour) && type != typeof(StateMachineBehaviour); type = type.BaseType) {
+        for (Type type = owner.GetType(); type != typeof(MonoBehaviour); type = type.BaseType) {
             foreach (FieldInfo field in type.GetFields(Fields)) {
                 Type slot = field.FieldType;
                 bool inspected = field.IsPublic || field.IsDefined(typeof(SerializeField));

@@ -1,8 +1,9 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// On entering the state, clears "BoxSelected" on the assigned child animator so it starts
-/// unselected.
+/// On entering the state, clears "BoxSelected" on the child animator under the state's animator so
+/// it starts unselected.
 /// </summary>
 public class DisableChildAnimation : StateMachineBehaviour {
 
@@ -12,7 +13,10 @@ public class DisableChildAnimation : StateMachineBehaviour {
     // OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
     override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-			// childAnim has to be set in the Inspector for this call to work.
+			// A state behaviour cannot hold a scene object, so the child is found on first entry.
+			if (childAnim == null) {
+				childAnim = animator.GetComponentsInChildren<Animator>().First(child => child != animator);
+			}
 			childAnim.SetBool("BoxSelected", false);
 	}
 }

@@ -46,7 +46,7 @@ public class SoundController : Singleton<SoundController>
     private float coinsRewardFXVolume;
 
     private bool isMusicEnabled;
-    private bool isSFXEnabled;
+    private bool isSFXEnabled = true;
 
     public bool IsMusicEnabled {
         get {
@@ -74,7 +74,10 @@ public class SoundController : Singleton<SoundController>
     protected override void OnEnable()
     {
         base.OnEnable();
-        GetFXVolumes();
+        // While effects are off the sources sit at zero, so the volumes captured before are kept.
+        if (isSFXEnabled) {
+            GetFXVolumes();
+        }
         // A missing key reads as 1, so a first launch has both music and effects on.
         isMusicEnabled = PlayerPrefs.GetInt("MusicBool", 1) == 1;
         isSFXEnabled = PlayerPrefs.GetInt("SFXBool", 1) == 1;

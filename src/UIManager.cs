@@ -236,9 +236,6 @@ public class UIManager: Singleton<UIManager> {
 
         ChartboostSDK.Chartboost.didFailToLoadInterstitial += WhenNoChartboostInterstitialFound;
         LoadAdMobInterstitial();
-        interstitial.AdOpened += HandleAdMobOpened;
-        interstitial.AdClosed += HandleAdMobOpened;
-        interstitial.AdFailedToLoad += HandleAdMobFailedToLoad;
 
         TapJoyManager.OnWindowClosed += HandleOnTapjoyWindowClosed;
     }
@@ -263,7 +260,6 @@ public class UIManager: Singleton<UIManager> {
         ChartboostSDK.Chartboost.didClickInterstitial -= didClickInterstitial;
 
         ChartboostSDK.Chartboost.didFailToLoadInterstitial -= WhenNoChartboostInterstitialFound;
-        interstitial.AdOpened -= HandleAdMobOpened;
         interstitial.AdClosed -= HandleAdMobOpened;
         interstitial.AdFailedToLoad -= HandleAdMobFailedToLoad;
 
@@ -298,6 +294,8 @@ public class UIManager: Singleton<UIManager> {
 
     public void LoadAdMobInterstitial() {
         interstitial = new GoogleMobileAds.Api.InterstitialAd(ADMOB_ID_INTERSTITIAL);
+        interstitial.AdClosed += HandleAdMobOpened;
+        interstitial.AdFailedToLoad += HandleAdMobFailedToLoad;
 
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -820,7 +818,7 @@ public void PlayClicked() {
             if (HasAds()) {
                 int timesPlayedToShow = PlayerPrefs.GetInt("TimesPlayed", 0);
 
-                if (timesPlayedToShow >= TIMES_TO_SHOW_INTERSTITIAL) {
+                if (timesPlayedToShow + 1 >= TIMES_TO_SHOW_INTERSTITIAL) {
                     ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.GameOver);
                 }
             }

@@ -172,7 +172,7 @@ public class FlowTests : GameTest {
         Play("frame 90");
         Assert.Equal(angle + 90f, Find("lotteryWheel").transform.eulerAngles.y);
 
-        Animator box = Find("childAnim").GetComponent<Animator>();
+        Animator box = Find("lotteryBox").GetComponent<Animator>();
         box.SetBool("BoxSelected", true);
         Play("lotteryDoors Play Closed");
         Assert.False(box.GetBool("BoxSelected"));

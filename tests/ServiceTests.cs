@@ -39,6 +39,8 @@ public class ServiceTests : GameTest {
         Find("SoundController").SetActive(true);
         Sound.IsSFXEnabled = false;
         Assert.Equal(0f, click.volume);
+        Find("SoundController").SetActive(false);
+        Find("SoundController").SetActive(true);
         Assert.Contains("sound: ambientFX plays", Play("SoundController set_IsSFXEnabled true"));
         Assert.Equal(0.4f, click.volume);
 
@@ -94,9 +96,11 @@ public class ServiceTests : GameTest {
         Restart();
         UI.androidAdmobFirst = true;
         Assert.Contains("ad: AdMob interstitial", SixthGameOver());
-
         InterstitialAd.NoFill = true;
         Chartboost.NoFill = false;
+        PlayerPrefs.SetInt("TimesPlayed", 5);
+        Assert.Contains("ad: Chartboost interstitial", Play("UIManager ReplayClicked", "UIManager GameOver", "frame"));
+
         Restart();
         UI.androidAdmobFirst = true;
         Assert.Contains("ad: Chartboost interstitial", SixthGameOver());
