@@ -259,12 +259,12 @@ public class Game {
         do {
             filled = 0;
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>(true)) {
-                filled += Fill(behaviour, behaviour.gameObject);
+                filled += Fill(behaviour);
             }
         } while (filled > 0);
     }
 
-    int Fill(object owner, GameObject parent) {
+    int Fill(MonoBehaviour owner) {
         int filled = 0;
         for (Type type = owner.GetType(); type != typeof(MonoBehaviour); type = type.BaseType) {
             foreach (FieldInfo field in type.GetFields(Fields)) {
@@ -280,7 +280,7 @@ public class Game {
                     continue;
                 }
                 GameObject go = new GameObject(field.Name);
-                go.transform.SetParent(PanelOf(owner, field.Name, parent).transform);
+                go.transform.SetParent(PanelOf(owner, field.Name, owner.gameObject).transform);
                 string lower = field.Name.ToLowerInvariant();
                 go.SetActive(!(lower.Contains("panel") || lower.Contains("window") || lower.Contains("banner")));
                 field.SetValue(owner, slot == typeof(GameObject) ? go : go.AddComponent(slot));
