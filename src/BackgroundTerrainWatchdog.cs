@@ -15,7 +15,7 @@ public class BackgroundTerrainWatchdog : MonoBehaviour {
         {
             if (Singleton<UIManager>.Instance.CurrentScreenState == UIManager.SCREEN_STATE.GAMEPLAY)
             {
-                DisableObject();
+                Displace();
             }
         }
     }
@@ -25,13 +25,13 @@ public class BackgroundTerrainWatchdog : MonoBehaviour {
         initialPosition = thisTransform.position;
     }
 
-    private void DisableObject()
+    private void Displace()
     {
-        Vector3 temp = thisTransform.position;
+        Vector3 position = thisTransform.position;
 
-        temp.z += displacement;
+        position.z += displacement;
 
-        thisTransform.position = temp;
+        thisTransform.position = position;
     }
 
     public void ResetPosition()

@@ -7,7 +7,7 @@ public class RateMyAppManager : MonoBehaviour {
     [SerializeField]
     GameObject coinReward;
 
-    public void OnApplicationFocus(bool paused)
+    public void OnApplicationFocus(bool focusStatus)
     {
         Singleton<UIManager>.Instance.ShowRateMyApp(false);
     }

@@ -260,13 +260,13 @@ public class UIManager: Singleton<UIManager> {
         ChartboostSDK.Chartboost.didClickInterstitial -= didClickInterstitial;
 
         ChartboostSDK.Chartboost.didFailToLoadInterstitial -= WhenNoChartboostInterstitialFound;
-        interstitial.AdClosed -= HandleAdMobOpened;
+        interstitial.AdClosed -= HandleAdMobClosed;
         interstitial.AdFailedToLoad -= HandleAdMobFailedToLoad;
 
         TapJoyManager.OnWindowClosed -= HandleOnTapjoyWindowClosed;
     }
 
-    void HandleAdMobOpened(object sender, EventArgs e) {
+    void HandleAdMobClosed(object sender, EventArgs e) {
         interstitial.Destroy();
         LoadAdMobInterstitial();
     }
@@ -283,8 +283,8 @@ public class UIManager: Singleton<UIManager> {
         }
     }
 
-	void WhenNoChartboostInterstitialFound(ChartboostSDK.CBLocation arg1, ChartboostSDK.CBImpressionError arg2) {
-		if (arg2 == ChartboostSDK.CBImpressionError.NoAdFound 
+	void WhenNoChartboostInterstitialFound(ChartboostSDK.CBLocation location, ChartboostSDK.CBImpressionError error) {
+		if (error == ChartboostSDK.CBImpressionError.NoAdFound 
 			&& !ChartboostSDK.Chartboost.isImpressionVisible() 
 			&& !androidAdmobFirst) {
 			Debug.Log("-------->No cb ad. Admob ad");
@@ -294,7 +294,7 @@ public class UIManager: Singleton<UIManager> {
 
     public void LoadAdMobInterstitial() {
         interstitial = new GoogleMobileAds.Api.InterstitialAd(ADMOB_ID_INTERSTITIAL);
-        interstitial.AdClosed += HandleAdMobOpened;
+        interstitial.AdClosed += HandleAdMobClosed;
         interstitial.AdFailedToLoad += HandleAdMobFailedToLoad;
 
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
@@ -968,9 +968,9 @@ public void PlayClicked() {
 
     public void SetLottery(bool active = true, bool notEnough = true) {
         bool enoughMoney = Singleton<GameManager>.Instance.TotalCoins >= Singleton<GameManager>.Instance.coinsToLottery;
-        bool _active = active ? enoughMoney : false;
-        lotteryPanel.SetActive(_active);
-        lotteryNotEnoughPanel.SetActive(!_active && notEnough);
+        bool showLottery = active && enoughMoney;
+        lotteryPanel.SetActive(showLottery);
+        lotteryNotEnoughPanel.SetActive(!showLottery && notEnough);
 
         if (!active) {
             return;
