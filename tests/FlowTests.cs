@@ -3,8 +3,7 @@ using UnityEngine;
 using Xunit;
 using static UIManager.SCREEN_STATE;
 
-// Start, play, game over, back key, daily ticket, lottery, terrain and encryption (J1-J4, J7, J8,
-// J19, J21).
+// Start, play, game over, back key, daily ticket, lottery, terrain and encryption.
 public class FlowTests : GameTest {
 
     static int Now() {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static UIManager.SCREEN_STATE;
 
-// Settings, shop, rate my app, share, social, links and recording (J5, J9-J11, J16-J18).
+// Settings, shop, rate my app, share, social, links and recording.
 public class MenuTests : GameTest {
 
     static string Slider(string slider) {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static UIManager.SCREEN_STATE;
 
-// Sound, video reward, interstitials, offer wall, restore purchases and push (J6, J12-J15, J20).
+// Sound, video reward, interstitials, offer wall, restore purchases and push.
 public class ServiceTests : GameTest {
 
     static readonly string[][] eventSounds = {
