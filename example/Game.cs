@@ -280,7 +280,7 @@ public class Game {
                     continue;
                 }
                 GameObject go = new GameObject(field.Name);
-                go.transform.SetParent(PanelOf(owner, field.Name, owner.gameObject).transform);
+                go.transform.SetParent(PanelOf(owner, field.Name).transform);
                 string lower = field.Name.ToLowerInvariant();
                 go.SetActive(!(lower.Contains("panel") || lower.Contains("window") || lower.Contains("banner")));
                 field.SetValue(owner, slot == typeof(GameObject) ? go : go.AddComponent(slot));
@@ -289,10 +289,10 @@ public class Game {
         return filled;
     }
 
-    static GameObject PanelOf(object owner, string slot, GameObject parent) {
+    static GameObject PanelOf(MonoBehaviour owner, string slot) {
         string[] parts = owner is UIManager
             ? panelParts.FirstOrDefault(p => p[0] != slot && p.Skip(1).Any(slot.StartsWith)) : null;
-        return parts != null ? (GameObject)Get(owner, parts[0]) : parent;
+        return parts != null ? (GameObject)Get(owner, parts[0]) : owner.gameObject;
     }
 
     static object Get(object owner, string field) {
